@@ -392,9 +392,7 @@ namespace wgtTool
             sAnay.cKeyZeroCnt = 0;
             sAnay.cKeyGrossCnt = 0;
             sAnay.cKeyRunCnt = 0;
-            // The power recognizer starts at step 1, so before the first full reset it will match
-            // "PW>" without a leading "<". After any reset it starts at 0 like the others.
-            sAnay.cKeyPwrCnt = 1;
+            sAnay.cKeyPwrCnt = 0;
             sAnay.cUnitCnt = 0;
             sAnay.cWgtOut = 0;
             sAnay.WeightInStep = 0;

@@ -83,9 +83,9 @@ namespace wgtTool
                 return G_OFFSET_DEF;    // default
             }
             val -= G_BASE;
-            // The cast truncates toward zero, so float rounding can land one below the typed
+            // Rounded to the nearest integer, so float error cannot land one below the typed
             // digits.
-            int ofset = (int)val;
+            int ofset = (int)Math.Round(val);
             // Values above 9.85 scale past G_BASE plus 1500 and fall back to the default.
             if(ofset>G_OFFSET_MAX)
             {

@@ -57,8 +57,8 @@ namespace wgtTool
         /// </summary>
         public void cfg_close()
         {
-            sReader.Close();
             sWriter.Close();
+            sReader.Close();
             sFile.Close();
         }
 
