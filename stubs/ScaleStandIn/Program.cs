@@ -20,7 +20,7 @@ namespace ScaleStandIn
         static readonly char[] cSetCodes = { '1', 'm', 'o', 'f', 'r', 't', 'c', 'd', 'w', 'G', 'g' };
         static readonly string[] sSetNames = { "bdr", "type", "mode", "rate", "run", "study",
                                                "rtvChg", "rtvOut", "wind", "userG", "corrG" };
-        static int[] iSet = new int[11];
+        static int[] iSet;          // set by set_defaults, in the order of cSetCodes
 
         static readonly object oLock = new object();
         static Stream sIn;
