@@ -833,9 +833,7 @@ namespace wgtTool
                     }
                     break;
                 case 2:
-                    // The bounds are strict, so only '1' to '8' are accepted here. "<U0>" and
-                    // "<U9>" are not reported.
-                    if (cChr > 0x30 && cChr < 0x39)   // "0~9"
+                    if (cChr >= 0x30 && cChr <= 0x39)   // "0~9"
                     {
                         // The unit digit is stored alone in sAnayBuf[0], not appended.
                         sCmd.sAnayBuf[0] = cChr;

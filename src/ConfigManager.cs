@@ -84,6 +84,12 @@ namespace wgtTool
             int i;
             Char ch;
 
+            // A missing line, or one that ends at its '=', holds no value.
+            if (str == null || str.IndexOf('=') + 1 >= str.Length)
+            {
+                return false;
+            }
+
             switch (cLine)
             {
                 case 0:
@@ -91,9 +97,7 @@ namespace wgtTool
                     i = str.IndexOf('=');
                     chArray = str.ToCharArray();
                     ch = chArray[i + 1];
-                    // Only '1' to '8' are accepted, so a stored '9' (index 8) reads back as
-                    // invalid and the file is rewritten.
-                    if ((ch > '0') && (ch < '9'))
+                    if ((ch > '0') && (ch <= '9'))
                     {
                         Settings.iPortIdx = ch - '1';
                         return true;
@@ -104,7 +108,7 @@ namespace wgtTool
                     i = str.IndexOf('=');
                     chArray = str.ToCharArray();
                     ch = chArray[i + 1];
-                    if ((ch > '0') && (ch < '9'))
+                    if ((ch > '0') && (ch <= '9'))
                     {
                         Settings.iBdrIdx = ch - '1';
                         return true;
@@ -140,9 +144,8 @@ namespace wgtTool
                 else
                 {
                     bRead = cfg_readLine(0);
-                    // Overwrites the port result, so only the baud-rate line decides whether the
-                    // file is rewritten.
-                    bRead = cfg_readLine(1);
+                    // Both lines are read; either one failing rewrites the file.
+                    bRead &= cfg_readLine(1);
                     if (!bRead)
                     {
                         cfg_close();

@@ -25,7 +25,9 @@ namespace wgtTool
             cmbPort.Items.AddRange(com.sComVar.sPortNames);
             cfg.cfg_read();
             cfg.cfg_close();
-            cmbPort.SelectedIndex = com.com_chkPortIdx(cfg.Settings.iPortIdx) ? cfg.Settings.iPortIdx : 0;
+            // With no serial ports the list is empty and nothing is selected.
+            cmbPort.SelectedIndex = com.com_chkPortIdx(cfg.Settings.iPortIdx) ? cfg.Settings.iPortIdx
+                                                                            : Math.Min(0, cmbPort.Items.Count - 1);
             cmbBdr.SelectedIndex = (cfg.Settings.iBdrIdx < cmbBdr.Items.Count) ? cfg.Settings.iBdrIdx : 0;
             cmbSet.SelectedIndex = 0;
             cmbCity.SelectedIndex = 0;

@@ -36,9 +36,8 @@ namespace wgtTool
             //COM一覧
             sComVar.sPortNames = SerialPort.GetPortNames();
             sComVar.iAllNum = sComVar.sPortNames.GetLength(0);
-            // Throws IndexOutOfRangeException when the machine has no serial ports, since the list
-            // is then empty.
-            sComVar.sPortName = sComVar.sPortNames[0];
+            // With no serial ports the list is empty, and SerialPort's default name is kept.
+            sComVar.sPortName = (sComVar.iAllNum > 0) ? sComVar.sPortNames[0] : com.PortName;
 
 
             //通信速度
@@ -85,7 +84,7 @@ namespace wgtTool
             }
             catch (Exception)
             {
-                return bRet; //戻り値そのまま返して終了
+                // bRet stays false; the name and the open port are restored below.
             }
 
             //再度状態確認
@@ -95,8 +94,7 @@ namespace wgtTool
                 bRet = true;
             }
 
-            // Restored whether or not the probe succeeded, but a failed Open returns early above,
-            // skipping this and the reopen.
+            // Restored whether or not the probe succeeded.
             com.PortName = sComVar.sPortName; //ポート名を戻しておく
 
             //もともとポートが開いていた
@@ -138,8 +136,8 @@ namespace wgtTool
         /*受信リングバッファの添え字を更新する*/
         public bool com_read()
         {
-            // BytesToRead counts bytes while the read below counts chars, so with a multi-byte
-            // encoding fewer chars may arrive than this count.
+            // BytesToRead counts bytes while the read below counts chars, so iCharLen is set again
+            // from the number of chars read.
             sComVar.iCharLen = com.BytesToRead; //受信バッファ長
 
             if (sComVar.iCharLen != 0)
@@ -150,7 +148,7 @@ namespace wgtTool
                 {
                     sComVar.iCharLen = CHAR_BUF_SIZE; //オーバーしていれば値を補正しておく
                 }
-                com.Read(sComVar.sCharBuf, 0, sComVar.iCharLen); //リングバッファに受信データを読み込む
+                sComVar.iCharLen = com.Read(sComVar.sCharBuf, 0, sComVar.iCharLen); //リングバッファに受信データを読み込む
 
                 return true;
             }

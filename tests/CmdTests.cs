@@ -96,10 +96,9 @@ namespace wgtTool.Tests
         [InlineData("<PW>1", "4", "1")]
         [InlineData("=<=123=>=", "5", "=123=")]
         [InlineData("\u0001\u0002S-12.345kg \u0003\r", "6", "-12.345")]
-        [InlineData("<U3>\t", "7", "3")]
+        [InlineData("<U0>\t", "7", "0")]
         [InlineData("\n\r 1234  ", "8", " 01.234")]
         [InlineData("\u0002  12.34 kg", "9", " 12.34")]
-        [InlineData("<U0>\t", "", "")]
         [InlineData("\u0001\u0002S 01.500kg \u0003\r\n\u0001\u0002S 01.500kg \u0003\r\n", "66", " 01.500")]
         public void RepliesAreRecognisedOneCharacterAtATime(string sIn, string sReplies, string sBuf)
         {

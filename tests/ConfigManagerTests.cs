@@ -44,10 +44,12 @@ namespace wgtTool.Tests
             Assert.Equal(3, cfg.Settings.iBdrIdx);
         }
 
-        [Fact]
-        public void FileWithoutValidDigitsIsRewritten()
+        [Theory]
+        [InlineData("[CFG_PORT]:Uart port index =x;\n[CFG_BDR]:uart baudrate index =0;\n")]
+        [InlineData("[CFG_PORT]:Uart port index =1;\n")]
+        public void FileWithoutValidDigitsIsRewritten(string sOld)
         {
-            File.WriteAllText("wgtTool.ini", "[CFG_PORT]:Uart port index =x;\n[CFG_BDR]:uart baudrate index =9;\n");
+            File.WriteAllText("wgtTool.ini", sOld);
             ConfigManager cfg = new ConfigManager();
             cfg.cfg_read();
             cfg.cfg_close();

@@ -32,6 +32,11 @@ namespace wgtTool.Tests
                 SerialPort peer = new SerialPort(sB) { ReadTimeout = 2000 };
                 peer.Open();
 
+                // A port that cannot be opened is probed while this one is open; it stays open.
+                com.sComVar.sPortNames = new string[] { Path.Combine(sDir, "gone") };
+                com.sComVar.iAllNum = 1;
+                Assert.False(com.com_chkPortIdx(0));
+
                 CMD cmd = new CMD();
                 cmd.cmd_loadKeyZero();
                 com.com_write(cmd.sCmd.sCmdBuf, cmd.sCmd.cCmdIn);
