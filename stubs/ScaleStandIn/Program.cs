@@ -3,7 +3,7 @@
  * without the module: it reads wgtTool's packets on standard input, answers on standard output
  * and logs each packet on standard error in hex with its meaning. socat joins it to a pseudo
  * terminal:
- *   socat pty,raw,echo=0,link=/dev/ttyUSB0 EXEC:"mono ScaleStandIn.exe <load in kg>"
+ *   socat pty,raw,echo=0,ignoreeof,link=/dev/ttyUSB0 EXEC:"mono ScaleStandIn.exe <load in kg>"
  * Every answer is computed from the packets it was sent and the load on the pan.
  */
 using System;
