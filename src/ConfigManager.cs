@@ -65,22 +65,18 @@ namespace wgtTool
         void cfg_writeLine(string str, int iVal)
         {
             char[] cArray = str.ToCharArray();
-            string s;
-            int iLen = str.Length;
             // Index 0 is stored as '1', so the digit written is iVal + 1. For example, iVal 2
             // writes '3'. Indexes 0 to 8 give one digit.
             iVal += '1';
             // Overwrites the character just before the closing ';', which is the slot right after
             // '='.
-            cArray[iLen - 2] = Convert.ToChar(iVal);
-            s = new string(cArray);
-            sWriter.WriteLine(s);
+            cArray[str.Length - 2] = Convert.ToChar(iVal);
+            sWriter.WriteLine(new string(cArray));
         }
 
         bool cfg_readLine(byte cLine)
         {
             String str = sReader.ReadLine();
-            Char[] chArray;
             int i;
             Char ch;
 
@@ -93,10 +89,8 @@ namespace wgtTool
             switch (cLine)
             {
                 case 0:
-                    i = str.IndexOf("[CFG_PORT]");
                     i = str.IndexOf('=');
-                    chArray = str.ToCharArray();
-                    ch = chArray[i + 1];
+                    ch = str[i + 1];
                     if ((ch > '0') && (ch <= '9'))
                     {
                         Settings.iPortIdx = ch - '1';
@@ -104,10 +98,8 @@ namespace wgtTool
                     }
                     break;
                 case 1:
-                    i = str.IndexOf("[CFG_BDR]");
                     i = str.IndexOf('=');
-                    chArray = str.ToCharArray();
-                    ch = chArray[i + 1];
+                    ch = str[i + 1];
                     if ((ch > '0') && (ch <= '9'))
                     {
                         Settings.iBdrIdx = ch - '1';
