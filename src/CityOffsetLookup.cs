@@ -41,7 +41,7 @@ namespace wgtTool
         /// <summary>
         /// Equals the first city's offset, so index 0 and any fallback give the same result.
         /// </summary>
-        private const int G_OFFSET_DEF = 883;
+        private const int G_OFFSET_DEF = G_GUANG_ZHOU;
         private const int G_BASE = 97000;    // G(offset)=0
         private const int G_OFFSET_MAX = 1500;                  
 
